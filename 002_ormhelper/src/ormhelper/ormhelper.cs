@@ -14,8 +14,10 @@ namespace ormhelper
 		{
 		  XmlDocument xdoc = new XmlDocument();
 		  xdoc.Load(filename);
-			var pnode = xdoc.SelectSingleNode(@"/edmx:EDMX/edmx:Runtime/edmx:StorageModels");
-			var cnode = xdoc.SelectSingleNode(@"/edmx:EDMX/edmx:Runtime/edmx:ConceptualModels");
+			var nsmgr = new XmlNamespaceManager(xdoc.NameTable);
+			nsmgr.AddNamespace("edmx", xdoc.DocumentElement.GetNamespaceOfPrefix("edmx"));
+			var pnode = xdoc.SelectSingleNode(@"/edmx:EDMX/edmx:Runtime/edmx:StorageModels", nsmgr);
+			var cnode = xdoc.SelectSingleNode(@"/edmx:EDMX/edmx:Runtime/edmx:ConceptualModels", nsmgr);
 			
 
 
