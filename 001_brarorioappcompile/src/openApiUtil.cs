@@ -6,7 +6,7 @@ using Microsoft.OpenApi.Models;
 using Microsoft.OpenApi.Any;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using brarorio.JsonRpc.DSL;
+using Microsoft.OpenApi;
 using Microsoft.OpenApi.Readers;
 using Microsoft.OpenApi.Extensions;
 using Zingy.app;

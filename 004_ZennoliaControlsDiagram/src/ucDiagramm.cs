@@ -16,9 +16,6 @@ using Weiz.EventBus.Events;
 using Zingy.app;
 using Zennolia.Controls.Diagram.Property;
 using Zingy.helpers;
-using Zennolia.Plugins.Install;
-using Zingy.Xml;
-using Zingy.Zingy.app;
 
 namespace Zennolia.Controls.Diagram
 {

@@ -1,24 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using brarorio.XMLUtilities;
 
 using Zingy.app;
-using Zingy.data;
 using Zingy.helpers;
 using com.mxgraph;
-using com.mxgraph.io;
 using com.mxgraph.model;
-using com.mxgraph.util;
 using com.mxgraph.view;
-using Zingy.FormElements;
-using Zingy.FormElements.classes;
-using XmlTools = brarorio.XMLUtilities.XML;
-using Zennolia.Controls.PropertyGridX;
-using brarorio.DataUtils;
-using Zingy.Utils;
-using Zingy.Forms;
-using Zingy.Forms.DataBase;
 using RenviVik.Plugins.Install;
 using System.Linq.Expressions;
 

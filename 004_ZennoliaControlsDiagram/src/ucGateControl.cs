@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using com.mxgraph;
 using Zingy.helpers;
-using Zingy.Utils;
 using Zingy.app;
 using System.Windows;
 

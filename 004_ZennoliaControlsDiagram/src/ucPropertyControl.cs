@@ -53,6 +53,7 @@ namespace Zennolia.Controls.Diagram
     public string Alias {  get => _internaldata.Alias; set => _internaldata.Alias = value; }
 
     public Zingy.helpers.flowWrapper FlowWrapper => null;
+    public Zingy.app.mnFileStruct fileStruct { get; set; }
 
     public void ConfigureStyle()
     {

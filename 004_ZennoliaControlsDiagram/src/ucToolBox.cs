@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Zingy.app;
+using Zingy.helpers;
 
 namespace Zennolia.Controls.Diagram
 {

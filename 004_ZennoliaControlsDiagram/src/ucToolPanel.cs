@@ -1,6 +1,7 @@
 using System;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
+using Zingy.helpers;
 
 namespace Zennolia.Controls.Diagram
 {

@@ -85,7 +85,7 @@ namespace Zennolia.Controls.Diagram.Property
 
         private void TextEditFormShow (string s)
         {
-            var f = new Zennolia.Controls.TextEditForm
+            var f = new Zennolia.Controls.Diagram.Property.TextEditForm
             {
                 TextData = s
             };

@@ -6,9 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.IO;
 
-using Prirozo.Zingy.Localization;
 using Zingy.helpers;
-using Zingy.ToolBase;
 using brarorio.utils.util;
 
 namespace Zennolia.Controls.Diagram.Property {

@@ -6,6 +6,7 @@ using System.Drawing.Design;
 using System.Windows.Forms;
 using PropertyGridEx;
 using Zennolia.helpers;
+using Zingy.helpers;
 using static Zennolia.helpers.splForm;
 
 namespace Zennolia.Controls.Diagram.Property

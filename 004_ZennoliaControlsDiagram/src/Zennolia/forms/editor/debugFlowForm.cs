@@ -11,7 +11,7 @@ using ZesbDmgr;
 using ZesbDmgr.Common;
 using System.IO;
 using System.Text;
-using Zennolia.app;
+using Zingy.app;
 using brarorio.app.compile;
 
 namespace Zennolia.forms.editor
