@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using com.mxgraph;
 using Zingy.helpers;
 using Zingy.app;
-using System.Windows;
 
 namespace Zennolia.Controls.Diagram
 {
