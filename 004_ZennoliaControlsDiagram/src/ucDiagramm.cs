@@ -258,6 +258,7 @@ namespace Zennolia.Controls.Diagram
 			{
 				behaviortype = etype,
 				name = name,
+				image = name,
 				type = type
 			};
 
@@ -278,6 +279,7 @@ namespace Zennolia.Controls.Diagram
 				{
 					behaviortype = enumbehaviertype.start,
 					name = "start",
+					image = "start",
 					type = "start"
 				};
 
@@ -290,6 +292,7 @@ namespace Zennolia.Controls.Diagram
                 {
                     behaviortype = enumbehaviertype.end,
                     name = "end",
+                    image = "end",
                     type = "end"
                 };
                 node = flowWrapperNode.newNode(Guid.NewGuid().ToString("D"), "end", toolelement);
@@ -544,7 +547,7 @@ namespace Zennolia.Controls.Diagram
 										{
 											lastEdge.Target.Geometry.X += offsetAddNode;
 											info.name = $"{caption}_{index}";
-											node = (mxCell)graphControl.nodeAdd(parent, id, Value, $"{caption}_{index}", cell.Geometry.X + cell.Geometry.Width + offsetAddNode, cell.Geometry.Y, MakeStyleForNode(imgpath), false);
+											node = (mxCell)graphControl.nodeAdd(parent, id, Value, $"{caption}_{index}", cell.Geometry.X + cell.Geometry.Width + offsetAddNode, cell.Geometry.Y, MakeStyleForNode(imgpath), info.ForEach);
 											graphControl.Graph.InsertEdge(parent, "", null, node, lastEdge.Target);
 											// Re-points the existing edge to end at the new node,
 											// so the chain becomes cell, node, old target without
@@ -557,7 +560,7 @@ namespace Zennolia.Controls.Diagram
 											// 50 below the current last target and gets its own
 											// edges from the cell and on to nextNode (the cell's
 											// await node, else the end node).
-											node = (mxCell)graphControl.nodeAdd(parent, id, Value, $"{caption}_{index}", lastEdge.Target.Geometry.X, lastEdge.Target.Geometry.Y + offsetAddNode, MakeStyleForNode(imgpath), false);
+											node = (mxCell)graphControl.nodeAdd(parent, id, Value, $"{caption}_{index}", lastEdge.Target.Geometry.X, lastEdge.Target.Geometry.Y + offsetAddNode, MakeStyleForNode(imgpath), info.ForEach);
 											graphControl.Graph.InsertEdge(parent, "", null, cell, node);
 											graphControl.Graph.InsertEdge(parent, "", null, node, nextNode);
 										}
@@ -567,7 +570,7 @@ namespace Zennolia.Controls.Diagram
 									// Splice for start, Nop, subproc and await cells, with the
 									// same placement as the linear case. lastEdge must not be
 									// null, so the cell needs an outgoing non-catch edge.
-									node = (mxCell)graphControl.nodeAdd(parent, id, Value, $"{caption}_{index}", cell.Geometry.X + cell.Geometry.Width + offsetAddNode, cell.Geometry.Y, MakeStyleForNode(imgpath), false);
+									node = (mxCell)graphControl.nodeAdd(parent, id, Value, $"{caption}_{index}", cell.Geometry.X + cell.Geometry.Width + offsetAddNode, cell.Geometry.Y, MakeStyleForNode(imgpath), info.ForEach);
 									lastEdge.Target.Geometry.X += offsetAddNode;
 									graphControl.Graph.InsertEdge(parent, "", null, node, lastEdge.Target);
 									graphControl.Graph.Model.SetTerminal(lastEdge, node, false);
@@ -663,6 +666,7 @@ namespace Zennolia.Controls.Diagram
                 {
                     edge.RemoveFromTerminal(true);
                     edge.RemoveFromTerminal(false);
+                    edge.RemoveFromParent();
                 }
                 edges.Clear();
                 node.RemoveFromParent();
