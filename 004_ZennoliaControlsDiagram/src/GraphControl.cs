@@ -173,16 +173,16 @@ namespace Zennolia.Controls.Diagram
             if (!cell.Visible) return;
             var r = graph.View.GetBounds(cell);
             var style = GetStyle(cell);
-            var shape = Text(style, mxConstants.STYLE_SHAPE);
+            var shape = StyleValue(style, mxConstants.STYLE_SHAPE);
             if (Number(style, mxConstants.STYLE_OPACITY, 100) > 0)
             {
-                var image = shape == "image" ? LoadImage(Text(style, mxConstants.STYLE_IMAGE)) : null;
+                var image = shape == "image" ? LoadImage(StyleValue(style, mxConstants.STYLE_IMAGE)) : null;
                 if (image != null)
                     g.DrawImage(image, r);
                 else
                 {
                     var ellipse = shape == "ellipse" || shape == "doubleEllipse";
-                    var fill = ParseColor(Text(style, mxConstants.STYLE_FILLCOLOR) ?? (shape == "image" ? "none" : "#C3D9FF"));
+                    var fill = ParseColor(StyleValue(style, mxConstants.STYLE_FILLCOLOR) ?? (shape == "image" ? "none" : "#C3D9FF"));
                     if (fill.HasValue)
                         using (var b = new SolidBrush(fill.Value))
                             if (ellipse) g.FillEllipse(b, r); else g.FillRectangle(b, r.X, r.Y, r.Width, r.Height);
@@ -201,7 +201,7 @@ namespace Zennolia.Controls.Diagram
             var text = cell.Value as string;
             if (!string.IsNullOrEmpty(text) && !Flag(style, mxConstants.STYLE_NOLABEL))
             {
-                var below = Text(style, mxConstants.STYLE_VERTICAL_LABEL_POSITION) == "bottom";
+                var below = StyleValue(style, mxConstants.STYLE_VERTICAL_LABEL_POSITION) == "bottom";
                 DrawText(g, text, style, below ? new RectangleF(r.X + r.Width / 2 - 100, r.Bottom + 2, 200, Font.Height * 2) : r);
             }
             foreach (var child in Children(cell))
@@ -210,7 +210,7 @@ namespace Zennolia.Controls.Diagram
 
         void DrawText(Graphics g, string text, Dictionary<string, object> style, RectangleF r)
         {
-            using (var b = new SolidBrush(ParseColor(Text(style, mxConstants.STYLE_FONTCOLOR)) ?? Color.Black))
+            using (var b = new SolidBrush(ParseColor(StyleValue(style, mxConstants.STYLE_FONTCOLOR)) ?? Color.Black))
             using (var f = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center })
                 g.DrawString(text, Font, b, r, f);
         }
@@ -244,7 +244,7 @@ namespace Zennolia.Controls.Diagram
 
         Pen MakePen(Dictionary<string, object> style, string defaultColor)
         {
-            var color = ParseColor(Text(style, mxConstants.STYLE_STROKECOLOR) ?? defaultColor);
+            var color = ParseColor(StyleValue(style, mxConstants.STYLE_STROKECOLOR) ?? defaultColor);
             var width = Number(style, mxConstants.STYLE_STROKEWIDTH, 1);
             if (!color.HasValue || width <= 0) return null;
             var pen = new Pen(color.Value, (float)width);
@@ -252,19 +252,19 @@ namespace Zennolia.Controls.Diagram
             return pen;
         }
 
-        static string Text(Dictionary<string, object> style, string key)
+        static string StyleValue(Dictionary<string, object> style, string key)
         {
             return style.TryGetValue(key, out var v) ? Convert.ToString(v, CultureInfo.InvariantCulture) : null;
         }
 
         static double Number(Dictionary<string, object> style, string key, double defaultValue)
         {
-            return double.TryParse(Text(style, key), NumberStyles.Float, CultureInfo.InvariantCulture, out var d) ? d : defaultValue;
+            return double.TryParse(StyleValue(style, key), NumberStyles.Float, CultureInfo.InvariantCulture, out var d) ? d : defaultValue;
         }
 
         static bool Flag(Dictionary<string, object> style, string key)
         {
-            var s = Text(style, key);
+            var s = StyleValue(style, key);
             return s == "1" || "true".Equals(s, StringComparison.OrdinalIgnoreCase);
         }
 
