@@ -17,6 +17,8 @@ namespace WinFormsSyntaxHighlighter
         {
             box = richTextBox;
             box.TextChanged += (s, e) => ReHighlight();
+            // Mono drops the colours set before the box has its window, so they are set again once it is made.
+            box.HandleCreated += (s, e) => box.BeginInvoke(new Action(ReHighlight));
         }
 
         public void AddPattern(PatternDefinition pattern, SyntaxStyle style)
