@@ -89,6 +89,7 @@ namespace Zennolia.Controls.Diagram.Property {
 							break;
 						}
 
+					case propertytype.strg: case propertytype.expstr: // the flow call's Params fields
 					case propertytype.edit:
 					case propertytype.harditem:
 					case propertytype.program: {

@@ -90,6 +90,7 @@ namespace Zennolia.Controls.Diagram.Property
                                 else
                                     pgMain.Item.Add(tep.name, val, readonly_property, cat, tep.description, true);
                                 break;
+                            case propertytype.strg: case propertytype.expstr: // the flow call's fields (InitSubRoutine)
                             case propertytype.ppt_Integer:
                             case propertytype.ppt_Decimal:
                             case propertytype.ppt_String:
@@ -116,6 +117,7 @@ namespace Zennolia.Controls.Diagram.Property
                                 pgMain.Item.Add(tep.name, val ?? "", false, cat, tep.description, true);
                                 pgMain.Item[pgMain.Item.Count - 1].Choices = new CustomChoices(choices.ToArray(), true);
                                 break;
+                            case propertytype.collection: // the flow call's Params
                             case propertytype.ppt_Dictionary:
                                 index = (new List<string>(_propdata.Keys)).IndexOf(tep.name);
                                 if (index == -1)
