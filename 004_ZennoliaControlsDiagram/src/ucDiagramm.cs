@@ -680,8 +680,8 @@ namespace Zennolia.Controls.Diagram
                 }
 
 
-                this.graphControl.Graph.Model.EndUpdate();
             }
+            this.graphControl.Graph.Model.EndUpdate();
         }
 
         private bool CanRemoveEdgeForRouter(mxCell cell)

@@ -190,8 +190,11 @@ namespace tests.Diagram
                 Assert.Equal("jrpc>end,route>jrpc,route>var,start>route,var>end", Edges(fc.Graph));
 
                 Assert.Equal("Нельзя удалить узел с двумя и более связями", Msg(() => Menu(d, N(fc, "route"), "miDel")));
+                var changes = 0;
+                fc.Graph.Model.Changed += (s, e) => changes++;
                 Menu(d, N(fc, "var"), "miDel");
                 Assert.Equal("jrpc>end,route>jrpc,start>route", Edges(fc.Graph));
+                Assert.True(changes > 0, "an edit after the refused delete must reach the diagram");
                 Menu(d, N(fc, "jrpc"), "miDel");
                 Assert.Equal("route>end,start>route", Edges(fc.Graph));
             }
