@@ -81,15 +81,16 @@ namespace Zennolia.Controls.Diagram
         public object GetCellAt(int x, int y)
         {
             var p = new PointF(x - AutoScrollPosition.X, y - AutoScrollPosition.Y);
-            var cells = Children(graph.GetDefaultParent());
-            foreach (var edge in cells)
-                if (edge.Edge && edge.Visible)
-                    foreach (var c in Children(edge))
-                        if (c.Vertex && c.Visible && graph.View.GetBounds(c).Contains(p))
+            var parent = graph.GetDefaultParent();
+            foreach (mxICell edge in graph.GetChildEdges(parent))
+                if (edge.Visible)
+                    foreach (mxICell c in graph.GetChildVertices(edge))
+                        if (c.Visible && graph.View.GetBounds(c).Contains(p))
                             return c;
-            for (var i = cells.Count - 1; i >= 0; i--)
-                if (cells[i].Vertex && cells[i].Visible && graph.View.GetBounds(cells[i]).Contains(p))
-                    return cells[i];
+            var vertices = graph.GetChildVertices(parent);
+            for (var i = vertices.Length - 1; i >= 0; i--)
+                if (((mxICell)vertices[i]).Visible && graph.View.GetBounds(vertices[i]).Contains(p))
+                    return vertices[i];
             return null;
         }
 
@@ -136,14 +137,14 @@ namespace Zennolia.Controls.Diagram
             var g = e.Graphics;
             g.SmoothingMode = SmoothingMode.AntiAlias;
             g.TranslateTransform(AutoScrollPosition.X, AutoScrollPosition.Y);
-            var cells = Children(graph.GetDefaultParent());
-            foreach (var c in cells)
-                if (c.Edge) DrawEdge(g, c);
-            foreach (var c in cells)
-                if (c.Vertex) DrawVertex(g, c);
-            foreach (var c in cells)
-                if (c.Edge && c.Visible)
-                    foreach (var child in Children(c))
+            var parent = graph.GetDefaultParent();
+            foreach (mxICell c in graph.GetChildEdges(parent))
+                DrawEdge(g, c);
+            foreach (mxICell c in graph.GetChildVertices(parent))
+                DrawVertex(g, c);
+            foreach (mxICell c in graph.GetChildEdges(parent))
+                if (c.Visible)
+                    foreach (mxICell child in graph.GetChildVertices(c))
                         DrawVertex(g, child);
         }
 
@@ -204,8 +205,8 @@ namespace Zennolia.Controls.Diagram
                 var below = StyleValue(style, mxConstants.STYLE_VERTICAL_LABEL_POSITION) == "bottom";
                 DrawText(g, text, style, below ? new RectangleF(r.X + r.Width / 2 - 100, r.Bottom + 2, 200, Font.Height * 2) : r);
             }
-            foreach (var child in Children(cell))
-                if (child.Vertex) DrawVertex(g, child);
+            foreach (mxICell child in graph.GetChildVertices(cell))
+                DrawVertex(g, child);
         }
 
         void DrawText(Graphics g, string text, Dictionary<string, object> style, RectangleF r)
@@ -299,15 +300,6 @@ namespace Zennolia.Controls.Diagram
                 }
                 return image;
             }
-        }
-
-        static List<mxICell> Children(object parent)
-        {
-            var p = (mxICell)parent;
-            var result = new List<mxICell>();
-            for (var i = 0; i < p.ChildCount(); i++)
-                result.Add(p.GetChildAt(i));
-            return result;
         }
     }
 }

@@ -68,13 +68,13 @@ namespace AutocompleteMenuNS
             string word = text.Substring(wordStart, caret - wordStart);
             var found = word.Length == 0 ? new string[0]
                 : Items.Where(i => i.StartsWith(word, StringComparison.OrdinalIgnoreCase) && i != word).ToArray();
-            if (found.Length == 0 || box.FindForm() == null)
+            var form = box.FindForm();
+            if (found.Length == 0 || form == null)
             {
                 list.Visible = false;
                 return;
             }
             TargetControlWrapper = box;
-            var form = box.FindForm();
             if (list.Parent != form)
                 form.Controls.Add(list);
             list.ForeColor = colors.ForeColor;

@@ -89,7 +89,9 @@ namespace Zennolia.Controls.Diagram.Property {
 							break;
 						}
 
-					case propertytype.strg: case propertytype.expstr: // the flow call's Params fields
+					// the flow call's Params fields
+					case propertytype.strg:
+					case propertytype.expstr:
 					case propertytype.edit:
 					case propertytype.harditem:
 					case propertytype.program: {

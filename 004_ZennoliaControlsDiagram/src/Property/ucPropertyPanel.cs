@@ -90,7 +90,9 @@ namespace Zennolia.Controls.Diagram.Property
                                 else
                                     pgMain.Item.Add(tep.name, val, readonly_property, cat, tep.description, true);
                                 break;
-                            case propertytype.strg: case propertytype.expstr: // the flow call's fields (InitSubRoutine)
+                            // the flow call's fields (InitSubRoutine)
+                            case propertytype.strg:
+                            case propertytype.expstr:
                             case propertytype.ppt_Integer:
                             case propertytype.ppt_Decimal:
                             case propertytype.ppt_String:

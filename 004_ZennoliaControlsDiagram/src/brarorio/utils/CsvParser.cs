@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 
 namespace brarorio.utils.util
@@ -32,14 +33,14 @@ namespace brarorio.utils.util
                 else if (ch == '\r' || ch == '\n')
                 {
                     if (ch == '\r' && reader.Peek() == '\n') reader.Read();
-                    if (any || field.Length > 0) { row.Add(field.ToString()); rows.Add(row); }
+                    if (any) { row.Add(field.ToString()); rows.Add(row); }
                     row = new List<string>(); field.Clear(); any = false;
                 }
                 else { field.Append(ch); any = true; }
             }
-            if (any || field.Length > 0) { row.Add(field.ToString()); rows.Add(row); }
+            if (any) { row.Add(field.ToString()); rows.Add(row); }
             var head = rows.Count > 0 ? rows[0] : new List<string>();
-            return Tuple.Create(head, (IEnumerable<IList<string>>)rows.GetRange(Math.Min(1, rows.Count), Math.Max(0, rows.Count - 1)));
+            return Tuple.Create(head, rows.Skip(1));
         }
     }
 }
