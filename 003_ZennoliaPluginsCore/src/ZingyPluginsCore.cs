@@ -21,7 +21,7 @@ namespace Zennolia.Plugins.Core {
                     // Strips the root path and any folder part, so only the folder name remains.
                     // For "plugins/Foo" this gives "plugins/Foo/Foo.dll"; folders without a
                     // matching library are skipped.
-                    var pc = p.Replace(path, "");
+                    var pc = p.Substring(path.Length);
                     var dir = Path.GetDirectoryName(pc);
                     if (!String.IsNullOrEmpty(dir)) pc = pc.Replace(dir, "");
                     pc = p + "/" + pc + ".dll";
@@ -56,10 +56,10 @@ namespace Zennolia.Plugins.Core {
             Type t = null;
             foreach (var _assembly in plugins)
             {
-                // SingleOrDefault throws if one assembly holds two types with this short name,
-                // such as the same name in different namespaces. GetTypes can also throw when some
-                // types fail to load.
-                Type rettype = _assembly.GetTypes().SingleOrDefault(_type => _type.Name == typename);
+                // Of two types with this short name in one assembly, such as the same name in
+                // different namespaces, the first is taken. GetTypes can throw when some types fail
+                // to load.
+                Type rettype = _assembly.GetTypes().FirstOrDefault(_type => _type.Name == typename);
                 if (rettype != null)
                 {
                     t = rettype;

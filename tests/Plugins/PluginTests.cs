@@ -40,6 +40,9 @@ namespace tests.Plugins
             ZingyPluginsCore.LoadPlugins(found);
             Assert.Equal(typeof(ormhelper.OrmHelperClass), ZingyPluginsCore.GetType("OrmHelperClass"));
             Assert.Null(ZingyPluginsCore.GetType("NoSuchType"));
+            // Two types of one short name in one add-on: the first is found.
+            ZingyPluginsCore.LoadPlugins(new System.Collections.Generic.List<string> { typeof(PluginTests).Assembly.Location });
+            Assert.Equal("SameName", ZingyPluginsCore.GetType("SameName").Name);
             ZingyPluginsCore.LoadPlugins(new System.Collections.Generic.List<string>());
             Assert.Null(ZingyPluginsCore.GetType("OrmHelperClass"));
         }
@@ -80,3 +83,5 @@ namespace tests.Plugins
         }
     }
 }
+namespace tests.Plugins.One { public class SameName { } }
+namespace tests.Plugins.Two { public class SameName { } }
