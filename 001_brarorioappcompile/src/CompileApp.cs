@@ -185,7 +185,7 @@ namespace brarorio.app.compile
         public string Run(JToken datagram, JToken local, string flowid)
         {
             // Настройка логгера
-            var loggerFactory = LoggerFactory.Create(builder =>
+            using var loggerFactory = LoggerFactory.Create(builder =>
             {
                 builder
                     .AddFilter("Microsoft", LogLevel.Warning)
@@ -212,7 +212,8 @@ namespace brarorio.app.compile
                 // throws InvalidCastException and ends up in the error string. Environment and
                 // Output are passed back from the context itself.
                 dc.SetData((JObject)local, dc.Environment, (JObject)datagram, dc.Output);
-                dc.Cache = new MemoryCache(new MemoryCacheOptions());
+                using var cache = new MemoryCache(new MemoryCacheOptions());
+                dc.Cache = cache;
                 // The flow must see the container before Execute, since it is taken from the
                 // container's FlowSet and may reach other flows through it.
                 flow.binContainer = binContainer;

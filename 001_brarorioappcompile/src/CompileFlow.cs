@@ -67,8 +67,8 @@ namespace brarorio.app.compile
             DSLFlow _ret = new DSLFlow()
             {
                 id = String.IsNullOrEmpty(flwView.uid) ? flwView.properties["id"] : flwView.uid,
-                DisplayName = flwView.properties["name"] ?? "",
-                Description = flwView.properties["description"] ?? ""
+                DisplayName = flwView.properties.TryGetValue("name", out var name) ? name ?? "" : "",
+                Description = flwView.properties.TryGetValue("description", out var description) ? description ?? "" : ""
             };
             CopyAttributes(flwView.properties, _ret.Attributes);
 
@@ -273,7 +273,7 @@ namespace brarorio.app.compile
                     }
                 }
                 _await.items = new List<DSLBaseActivity>() { nextNode }.ToArray();
-                node = flw.Nodes.SingleOrDefault(x => x.id == _firstedge.toId);
+                node = flw.Nodes.SingleOrDefault(x => x.id == nextNode.nextId[0]);
             }
             return _r;
         }
@@ -300,11 +300,15 @@ namespace brarorio.app.compile
             if (_dsl != null)
             {
                 Type _t = ZingyPluginsCore.GetType(typename);
-                // An unknown type name leaves the default DSLNop, so unrecognised nodes compile as
-                // no-ops.
+                // A type name no add-on holds takes the fixed mapping, so an end node finishes the
+                // flow and unrecognised nodes compile as no-ops.
                 if (_t != null)
                 {
                     _ret = (DSLBaseActivity)Activator.CreateInstance(_t);
+                }
+                else
+                {
+                    _ret = GetInstanceOld(typename);
                 }
             }
             else

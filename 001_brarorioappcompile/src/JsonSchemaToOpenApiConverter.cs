@@ -169,9 +169,9 @@ namespace brarorio.app.compile
         }
         private string ConvertReferencePath(string jsonSchemaRef)
         {
-            // JSON Schema's $ref is usually "#/definitions/SomeDefinition"
-            // We need to convert it into "#/components/schemas/SomeDefinition"
-            return jsonSchemaRef.Replace("#/definitions/", "#/components/schemas/");
+            // JSON Schema's $ref is usually "#/definitions/SomeDefinition"; the reference id is
+            // "SomeDefinition", which the serializer writes as "#/components/schemas/SomeDefinition"
+            return jsonSchemaRef.Substring(jsonSchemaRef.LastIndexOf('/') + 1);
         }
     }
 }

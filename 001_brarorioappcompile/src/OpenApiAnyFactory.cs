@@ -27,7 +27,8 @@ namespace brarorio.app.compile
             {
                 if (json.Contains("{") || json.Contains("["))
                 {
-                    token = JToken.Parse(json);
+                    // Dates stay strings, as JSON has no date type.
+                    token = JsonConvert.DeserializeObject<JToken>(json, new JsonSerializerSettings { DateParseHandling = DateParseHandling.None });
                 }
                 else
                     token = new JValue(json);
@@ -50,8 +51,9 @@ namespace brarorio.app.compile
                     return new OpenApiString(token.Value<string>());
 
                 case JTokenType.Integer:
-                    // Value<int> fails on integers outside the Int32 range.
-                    return new OpenApiInteger(token.Value<int>());
+                    // Integers outside the Int32 range become OpenApiLong.
+                    long number = token.Value<long>();
+                    return number >= int.MinValue && number <= int.MaxValue ? new OpenApiInteger((int)number) : (IOpenApiAny)new OpenApiLong(number);
 
                 case JTokenType.Float:
                     return new OpenApiDouble(token.Value<double>());

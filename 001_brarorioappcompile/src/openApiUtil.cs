@@ -9,6 +9,8 @@ using Newtonsoft.Json.Linq;
 using Microsoft.OpenApi;
 using Microsoft.OpenApi.Readers;
 using Microsoft.OpenApi.Extensions;
+using Microsoft.OpenApi.Validations;
+using System.Linq;
 using Zingy.app;
 using Zingy.helpers;
 
@@ -203,7 +205,6 @@ namespace brarorio.app.compile
                                                     },
                                                     ["result"] = new OpenApiSchema
                                                     {
-                                                        Type = "any",
                                                         Description = "Результат выполнения метода"
                                                     },
                                                     ["error"] = new OpenApiSchema
@@ -301,9 +302,11 @@ namespace brarorio.app.compile
 
             mnFileStruct gate = project_app.ProjectMap[gateid];
 
-            // Reader diagnostics are not checked. A document that is invalid or fails to parse may
-            // give null Paths, and the loop then throws.
+            // A document the reader could not parse stops the run before any flow file is written;
+            // the validator's rule errors do not.
             var apiSchema = new OpenApiStringReader().Read(openapischema, out var diagnostic);
+            var readError = diagnostic.Errors.FirstOrDefault(e => !(e is OpenApiValidatorError));
+            if (readError != null) { throw new Exception("Ошибка в описании OpenAPI: " + readError.Message); }
 
 
             foreach (var pathKey in apiSchema.Paths.Keys)

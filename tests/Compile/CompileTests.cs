@@ -146,6 +146,8 @@ namespace tests.Compile
             OpenApiSchema Params(string p) => doc.Paths[p].Operations[OperationType.Post].RequestBody.Content["application/json"].Schema.Properties["params"];
             Assert.Equal(new[] { "name" }, Params("/hello").Required);
             Assert.Equal(2, Params("/calc").OneOf.Count);
+            // "result" may hold any value: a schema with no type, as OpenAPI 3.0 has no type "any".
+            Assert.Null(doc.Paths["/hello"].Operations[OperationType.Post].Responses["200"].Content["application/json"].Schema.Properties["result"].Type);
             Assert.Equal("Не найден шлюз!!!", Assert.Throws<Exception>(() => openApiUtil.MakeOpenApiSwagger("sample.mnapp", "nogate")).Message);
         }
 
@@ -166,6 +168,10 @@ namespace tests.Compile
             var app = new CompileApp(".");
             app.Compile();
             Assert.Contains(orders.id, app.Bin.FlowSet["gate"].items.Single(i => i.DisplayName == "route").nextId);
+            // Text the reader cannot take is refused, and the project stays as it was.
+            var saved = File.ReadAllText("sample.mnapp");
+            Assert.Equal(typeof(Exception), Record.Exception(() => openApiUtil.GenerateInterface("sample.mnapp", "gate", "{\"openapi\": \"3.0.1\", \"paths\": {")).GetType());
+            Assert.Equal(saved, File.ReadAllText("sample.mnapp"));
         }
 
         [Fact]
@@ -199,6 +205,20 @@ namespace tests.Compile
         }
 
         [Fact]
+        public void CompileFlow_TakesFlowWithoutNameAndFinishesAtItsEndNode()
+        {
+            var flow = JObject.Parse(File.ReadAllText("flows/calc.mnflow"));
+            ((JObject)flow["properties"]).Remove("name");
+            ((JObject)flow["properties"]).Remove("description");
+            File.WriteAllText("flows/calc.mnflow", flow.ToString());
+
+            var compiled = new CompileFlow().Compile(new mnFileStruct { id = "f", FileType = mnFileType.FLOW, path = "flows", link = "calc.mnflow" });
+            Assert.Equal("", compiled.DisplayName);
+            Assert.Equal("", compiled.Description);
+            Assert.True(compiled.items.Single(i => i.id == "end").IsFinish);
+        }
+
+        [Fact]
         public void JsonSchemaToOpenApiConverter_ConvertsSchemaAndExamples()
         {
             var s = new JsonSchemaToOpenApiConverter().Convert(JObject.Parse(@"{'type':'Object','additionalProperties':false,
@@ -208,7 +228,8 @@ namespace tests.Compile
 
             Assert.Equal("object", s.Type);
             Assert.False(s.AdditionalPropertiesAllowed);
-            Assert.Equal("#/components/schemas/Item", s.Properties["ref"].Reference.Id);
+            Assert.Equal("Item", s.Properties["ref"].Reference.Id);
+            Assert.Equal("#/components/schemas/Item", s.Properties["ref"].Reference.ReferenceV3);
             Assert.Null(s.Properties["ref"].Description);
             Assert.Equal("1", ((OpenApiString)s.Properties["list"].Items.Enum[0]).Value);
             Assert.Equal(2, ((OpenApiInteger)((OpenApiArray)s.Properties["list"].Example)[1]).Value);
@@ -219,6 +240,10 @@ namespace tests.Compile
             Assert.Equal(1m, s.Properties["obj"].Minimum);
 
             Assert.Equal("42", ((OpenApiString)OpenApiAnyFactory.CreateFromJson("42")).Value);
+            // A date in JSON is a string; an integer past Int32 is a long.
+            var dated = (OpenApiObject)OpenApiAnyFactory.CreateFromJson("{'at':'2024-01-02T03:04:05Z','ms':1700000000000}");
+            Assert.Equal("2024-01-02T03:04:05Z", ((OpenApiString)dated["at"]).Value);
+            Assert.Equal(1700000000000L, ((OpenApiLong)dated["ms"]).Value);
             Assert.Throws<ArgumentException>(() => OpenApiAnyFactory.CreateFromJson("{bad"));
             Assert.Throws<ArgumentNullException>(() => OpenApiAnyFactory.CreateFromJson(" "));
         }
