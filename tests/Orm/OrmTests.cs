@@ -22,8 +22,6 @@ namespace tests.Orm
         public OrmTests()
         {
             DataBaseConnect.setCurrentConnect("Mono.Data.Sqlite", "Data Source=" + db);
-            // Connections are kept by provider name: point the kept one at this test's file.
-            DataBaseConnect.CurrentConnection().connection.ConnectionString = "Data Source=" + db;
             dept = new Entity("dept", "d", "id", "name");
             emp = new Entity("emp", "e", "id", "id,name,salary");
             var ddl = emp.GetDbCommand();
@@ -97,6 +95,19 @@ namespace tests.Orm
             Assert.Equal(1, emp.Del(V("name", "Chen")).Rows[0]["res"]);
             Assert.Null(emp.Del(new NameValueCollection()));
             Assert.Equal("Ana", emp.GetList("NONE", new NameValueCollection()).Rows[0]["name"]);
+        }
+
+        [Fact]
+        public void SetDbWorksOnTheGivenDatabase()
+        {
+            var other = new Entity("emp", "e", "id", "id,name");
+            other.SetDB("Mono.Data.Sqlite", "Data Source=" + db + "2");
+            var ddl = other.GetDbCommand();
+            ddl.CommandText = "create table emp (id integer primary key, name text)";
+            other.Execute(ddl, false);
+            Assert.Empty(other.GetList("NONE", new NameValueCollection()).Rows);
+            other.GetDbConnection.Close();
+            File.Delete(db + "2");
         }
 
         [Fact]

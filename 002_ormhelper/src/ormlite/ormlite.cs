@@ -76,17 +76,17 @@ namespace ormlite
 		static CurrentDbProvider currentProvider = new CurrentDbProvider();
 		
 		static public DbConnection getConnection(string providerName,string connectionstring){
-			if(cnlist[providerName] != null)
+			if(cnlist[providerName + "|" + connectionstring] != null)
 			{
-				return (DbConnection)cnlist[providerName];
+				return (DbConnection)cnlist[providerName + "|" + connectionstring];
 			}
 			else
 			{
 				DbProviderFactory f = DbProviderFactories.GetFactory(providerName);
 				var cn = f.CreateConnection();
 				cn.ConnectionString = connectionstring;
-				cnlist[providerName] = cn;
-				return (DbConnection)cnlist[providerName];
+				cnlist[providerName + "|" + connectionstring] = cn;
+				return (DbConnection)cnlist[providerName + "|" + connectionstring];
 			}
 		}
 
@@ -96,9 +96,9 @@ namespace ormlite
 		}
 
 		static public void setCurrentConnect(string providerName,string connectionstring){
-			if(cnlist[providerName] != null)
+			if(cnlist[providerName + "|" + connectionstring] != null)
 			{
-				currentProvider.connection = (DbConnection)cnlist[providerName];
+				currentProvider.connection = (DbConnection)cnlist[providerName + "|" + connectionstring];
 				currentProvider.dbFactory = DbProviderFactories.GetFactory(providerName);
 				currentProvider.ProviderName = providerName;
 			}
@@ -107,7 +107,7 @@ namespace ormlite
 				DbProviderFactory f = DbProviderFactories.GetFactory(providerName);
 				var cn = f.CreateConnection();
 				cn.ConnectionString = connectionstring;
-				cnlist[providerName] = cn;
+				cnlist[providerName + "|" + connectionstring] = cn;
 				currentProvider.connection = cn;
 				currentProvider.dbFactory = f;
 				currentProvider.ProviderName = providerName;
