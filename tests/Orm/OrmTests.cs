@@ -52,6 +52,12 @@ namespace tests.Orm
             Assert.Equal("75", emp.one("4").Rows[0]["salary"].ToString());
             var bySetCmd = emp.Set(V("id", "4", "add", "5"), "salary = salary + @add");
             Assert.Equal("80", emp.one("4").Rows[0]["salary"].ToString());
+            // One field; the empty key last; the key last in an update; a text key.
+            Assert.Equal("3", dept.Set(V("name", "Ops")).Rows[0]["id"]);
+            Assert.Equal("5", emp.Set(V("name", "Eve", "id", "")).Rows[0]["id"]);
+            Assert.Equal(1, emp.Set(V("salary", "85", "id", "4")).Rows[0]["res"]);
+            Assert.Equal("85", emp.one("4").Rows[0]["salary"].ToString());
+            Assert.Equal("S", new Entity("dept", "d", "code", "name").Set(V("code", "S", "name", "Shop")).Rows[0]["code"]);
         }
 
         [Fact]

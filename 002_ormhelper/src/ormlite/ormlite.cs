@@ -323,7 +323,7 @@ namespace ormlite
 		{
 			DataTable dt = new DataTable();
 			dt.Columns.Add(new DataColumn("res",Type.GetType("System.Int32")));
-			dt.Columns.Add(new DataColumn(this.pk,Type.GetType("System.Int32")));
+			dt.Columns.Add(new DataColumn(this.pk,Type.GetType("System.String")));
 
 			int resultcount = 0;
 			if(this.cndb.State == System.Data.ConnectionState.Closed) this.cndb.Open();
@@ -510,8 +510,8 @@ namespace ormlite
 			String flist = "(" ;
 			String vlist = " values (";
 			DbCommand sqlcmd = dbFactory.CreateCommand();
-			int iMaxLoop = afields.Count - 1;
-			if(iMaxLoop <= 0) return null;
+			int iMaxLoop = afields.Count - 1 - ((Array.IndexOf(afields.AllKeys,this.pk) >= 0) ? 1 : 0);
+			if(iMaxLoop < 0) return null;
 			int i=0;
 			foreach(String key in afields)
 			{
@@ -524,8 +524,8 @@ namespace ormlite
 					// value 
 					vlist += String.Format("@{0}",key);
 					vlist += (i < iMaxLoop) ? ", " : "";
+					i ++;
 				}
-				i ++;
 			}
 			flist += " ) ";
 			vlist += " )";
@@ -548,7 +548,7 @@ namespace ormlite
 			String Q = String.Format("update {0} SET ",entityname);
 			
 			if(String.IsNullOrEmpty(SetCmd)) {
-				int iMaxLoop = afields.Count - 1;
+				int iMaxLoop = afields.Count - 1 - ((Array.IndexOf(afields.AllKeys,this.pk) >= 0) ? 1 : 0);
 				int i=0;
 				foreach(String key in afields) 
 				{
@@ -558,8 +558,8 @@ namespace ormlite
 						Q += String.Format("{0} = @{0}",key);
 						Q += (i < iMaxLoop) ? ", " : "";
 						AddToDbCommand(ref sqlcmd,key,afields[key]);	
+						i ++;
 					}
-					i ++;
 				}
 			} else {
 				Q += SetCmd;
