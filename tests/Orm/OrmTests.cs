@@ -70,6 +70,12 @@ namespace tests.Orm
             var plain = emp.GetList("NONE", V("name", "Bora"));
             Assert.Single(plain.Rows);
             Assert.Equal(3, plain.Columns.Count);
+            Assert.Single(emp.GetList("NONE", V("e.name", "Ana")).Rows);
+            Assert.Equal("Ana", emp.GetList("NONE", V("salary$1$AND$>", "100", "salary$1$AND$<", "140")).Rows[0]["name"]);
+            Assert.Single(new Entity("emp", "", "id", "id,name").GetList("NONE", V("name", "Ana")).Rows);
+            emp.Set(V("name", "Eve", "dept_id", "9", "salary", "200"));
+            var inner = new Entity("emp", "e", "id", "name").addJoin(dept, new[] { "dept_id", "id" }, "INNER");
+            Assert.Equal(3, inner.GetList("dept", new NameValueCollection()).Rows.Count);
         }
 
         [Fact]
@@ -92,6 +98,9 @@ namespace tests.Orm
             Assert.Equal(new[] { "root", "left", "other" }, all.Rows.Cast<System.Data.DataRow>().Select(r => (string)r["name"]));
             var under = tree.treelist("1", "parent", "lft,rgt,depth", "LRTREE");
             Assert.Equal(new[] { "root", "left" }, under.Rows.Cast<System.Data.DataRow>().Select(r => (string)r["name"]));
+            var bare = new Entity("tree", "", "id", "id,name");
+            Assert.Equal(3, bare.treelist("", "parent", "lft,rgt,depth", "LRTREE").Rows.Count);
+            Assert.Equal("left", bare.setFilter(V("depth", "2")).treelist("", "parent", "lft,rgt,depth", "LRTREE").Rows[0]["name"]);
         }
 
         [Fact]
@@ -101,6 +110,9 @@ namespace tests.Orm
             Assert.Equal(1, emp.Del(V("name", "Chen")).Rows[0]["res"]);
             Assert.Null(emp.Del(new NameValueCollection()));
             Assert.Equal("Ana", emp.GetList("NONE", new NameValueCollection()).Rows[0]["name"]);
+            var byCode = new Entity("dept", "d", "code", "name");
+            Assert.Equal("Lab", byCode.one("L").Rows[0]["name"]);
+            Assert.Equal(1, byCode.DelById("L").Rows[0]["res"]);
         }
 
         [Fact]

@@ -246,7 +246,7 @@ namespace ormlite
 		// add exist fo query
 		public Entity addExists(Entity entity,ArrayList aByFields,bool bNot)
 		{
-			if(aExists[entity.entityname] != null)
+			if(aExists[entity.entityname] == null)
 			{
 				SortedList s = new SortedList();
 				s["entity"] = entity;
@@ -381,7 +381,7 @@ namespace ormlite
 		public DataTable one(string id)
 		{
 			var p = new NameValueCollection();
-			p["id"] = id;
+			p[pk] = id;
 			return Query(getSql("NONE",p));
 		}
 
@@ -410,12 +410,12 @@ namespace ormlite
 
 				sql = " select ";
 				sql = sql + makeoutputfields("") +  
-				" from " + entityname + " as " + _alias + "_1 \n\t";
-				sql = sql + " inner join "+ entityname + " as " + _alias + " on ( ";
+				" from " + entityname + " as " + alias() + "_1 \n\t";
+				sql = sql + " inner join "+ entityname + " as " + alias() + " on ( ";
 				sql = sql + alias() + "." + lr[0] + " >= " + alias() + "_1." + lr[0] + 
 				" AND " + alias() + "." + lr[1] +	" <= " + alias() + "_1." + lr[1] ;
 				sql = sql + " ) ";  
-				sql = sql + " \n\t" + makewhere(ref cmd,aFilter,aFilter) ;
+				sql = sql + " \n\t" + makewhere(ref cmd,new NameValueCollection(),aFilter) ;
 				sql = sql + "  \n\t" + whereids + " " + makesort();
 			}
 			cmd.CommandText = sql;
@@ -479,7 +479,7 @@ namespace ormlite
 		/// <returns>Resultset datatable</returns>
 		public DataTable DelById(string id) {
 			var p = new NameValueCollection();
-			p["id"] = id;
+			p[pk] = id;
             return Del(p);
 		}
 
@@ -623,6 +623,7 @@ namespace ormlite
 					foreach(string t in atypes)
 					{
 						SortedList r = (SortedList)this.aJoin[t];
+						if(r == null) continue;
 						Entity ce = (Entity)r["entity"];
 						if(ce != null){
 							if(!String.IsNullOrEmpty(ce.aOutFields)){							
@@ -653,8 +654,8 @@ namespace ormlite
 							Entity ce = (Entity)r["entity"];
 							ArrayList fs = (ArrayList)r["byfields"];
 							if(ce != null && fs.Count > 0){
-							cmd +=	String.Format(" left join {0}",
-										ce.entityname );
+							cmd +=	String.Format(" {1} join {0}",
+										ce.entityname, r["type"] );
 							cmd += !String.IsNullOrEmpty(ce._alias ) ? 
 										String.Format(" as {0}",  ce._alias)  : "" ;
 							
@@ -676,7 +677,7 @@ namespace ormlite
 			string[] keyparam = key.Split('$');
 			String whercmd = String.Empty;
 			// @a(order) $table.column $op , $optype(AND, OR) $compare
-			string poldkey = keyparam[0];
+			string poldkey = keyparam[0].Replace(".","_") + cmd.Parameters.Count;
 			keyparam[0] =  (keyparam[0].Contains(".")) ? keyparam[0] : String.Format("{0}.{1}",alias(),keyparam[0]);
 			AddToDbCommand(ref cmd,poldkey,value);
 			if(keyparam.Length == 1) {
@@ -784,7 +785,7 @@ namespace ormlite
 			String orgsql = String.Empty;
 			orgsql = " select ";
 			orgsql = orgsql + makeoutputfields(type) + 
-			" from " + String.Format("{0} as {1} \n\t",entityname,_alias);
+			" from " + String.Format("{0} as {1} \n\t",entityname,alias());
 			orgsql = orgsql + makejoin(type) + " \n\t" + 
 			makewhere(ref cmd,aparams,aFilter) + " \n\t " + makeexists();
 
