@@ -129,6 +129,14 @@ namespace tests.Orm
         }
 
         [Fact]
+        public void EdmxEntityTypeReadsItsKey()
+        {
+            var xml = "<EntityType Name=\"emp\"><Key><PropertyRef Name=\"id\" /></Key><Property Name=\"id\" Type=\"int\" /></EntityType>";
+            var t = (ormhelper.EntityType)new System.Xml.Serialization.XmlSerializer(typeof(ormhelper.EntityType)).Deserialize(new StringReader(xml));
+            Assert.Equal("id", t.Key.Cast<ormhelper.EntityTypeKeyPropertyRef>().Single().Name);
+        }
+
+        [Fact]
         public void DataMapConvertsMergesAndHashes()
         {
             var mapped = DataMap.ConvertMap(V("a", "1", "b", "", "c", "3"), "a=x;b=y;c=z");

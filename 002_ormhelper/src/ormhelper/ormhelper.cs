@@ -37,7 +37,7 @@ namespace ormhelper
     [System.Xml.Serialization.XmlRootAttribute("", Namespace="", IsNullable=false)]
     public partial class EntityType {
         
-        private EntityTypeKeyPropertyRef[][] keyField;
+        private EntityTypeKeyPropertyRef[] keyField;
         
         private EntityTypeProperty[] propertyField;
         
@@ -48,7 +48,7 @@ namespace ormhelper
         ///<remarks/>
         [System.Xml.Serialization.XmlArrayAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
         [System.Xml.Serialization.XmlArrayItemAttribute("PropertyRef", typeof(EntityTypeKeyPropertyRef), Form=System.Xml.Schema.XmlSchemaForm.Unqualified, IsNullable=false)]
-        public EntityTypeKeyPropertyRef[][] Key {
+        public EntityTypeKeyPropertyRef[] Key {
             get {
                 return this.keyField;
             }
