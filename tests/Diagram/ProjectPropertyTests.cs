@@ -297,7 +297,8 @@ namespace tests.Diagram
         static ToolElementProperty Records(string name, propertytype type) => new ToolElementProperty
         {
             name = name, type = type, key = "Name",
-            ObjectInfo = { ToolElementProperty = new List<ToolElementProperty> { new ToolElementProperty { name = "Name", type = propertytype.edit }, new ToolElementProperty { name = "Value", type = propertytype.expstr } } }
+            ObjectInfo = { ToolElementProperty = new List<ToolElementProperty> { new ToolElementProperty { name = "Name", type = propertytype.edit }, new ToolElementProperty { name = "Value", type = propertytype.expstr },
+                new ToolElementProperty { name = "On", type = propertytype.boolean, defaultvalue = "true" } } }
         };
 
         // Runs act on the open form T inside its modal loop.
@@ -381,7 +382,9 @@ namespace tests.Diagram
         {
             WithList((ed, data, g, tv) =>
             {
+                Assert.Null(Row(g, "On"));
                 Click(ed, "toolStripButton1");
+                Assert.Equal(true, Row(g, "On").Value);
                 Edit(g, "Value", "$.local.a");
                 Edit(g, "Name", "a");
                 Click(ed, "toolStripButton1");
@@ -390,9 +393,16 @@ namespace tests.Diagram
                 Assert.Equal("a", tv.Nodes[0].Text);
                 Ui.Call(tv, "OnNodeMouseClick", new TreeNodeMouseClickEventArgs(tv.Nodes[0], MouseButtons.Left, 1, 0, 0));
                 Assert.Equal("$.local.a", Row(g, "Value").Value);
+                Assert.Equal(true, Row(g, "On").Value);
+                // The arrow keys choose a record as a click does.
                 tv.SelectedNode = tv.Nodes[0];
+                foreach (var k in new[] { "OnKeyDown", "OnKeyUp" }) Ui.Call(tv, k, new KeyEventArgs(System.Windows.Forms.Keys.Down));
+                Assert.Equal("b", Row(g, "Name").Value);
+                foreach (var k in new[] { "OnKeyDown", "OnKeyUp" }) Ui.Call(tv, k, new KeyEventArgs(System.Windows.Forms.Keys.Up));
                 Click(ed, "toolStripButton2");
                 Assert.Equal("b", Keys(data));
+                Edit(g, "Value", "$.local.b");
+                Assert.Equal("b $.local.b", Row(g, "Name").Value + " " + data.Values["b"].Values["Value"].Value);
             });
         }
 
@@ -425,6 +435,15 @@ namespace tests.Diagram
                 Click(ed, "tsmPaste");
                 Assert.Equal("a #1 #2", Keys(data));
                 Assert.Equal("/5", data.Values["#2"].Values["Name"].Value + "/" + data.Values["#2"].Values["Value"].Value);
+                // After a delete, and for a pasted key a record already has, the next free number.
+                tv.SelectedNode = tv.Nodes[0];
+                Click(ed, "toolStripButton2");
+                Click(ed, "toolStripButton1");
+                Clipboard.SetText("Name,Value\n#1,9\n,6\n");
+                Click(ed, "tsmPaste");
+                Assert.Equal("#1 #2 #3 #4 #5", string.Join(" ", data.Values.Keys.OrderBy(k => k)));
+                Assert.Equal(5, tv.Nodes.Count);
+                Assert.Equal("a #1/9", data.Values["#1"].Values["Name"].Value + " " + data.Values["#4"].Values["Name"].Value + "/" + data.Values["#4"].Values["Value"].Value);
             });
         }
     }

@@ -172,6 +172,7 @@ namespace Zennolia.Controls.Diagram.Property
             this.tvList.ContextMenuStrip = this.contextMenutvList;
             this.tvList.Name = "tvList";
             this.tvList.NodeMouseClick += new System.Windows.Forms.TreeNodeMouseClickEventHandler(this.tvList_NodeMouseClick);
+            this.tvList.KeyUp += new System.Windows.Forms.KeyEventHandler(this.tvList_KeyUp);
             // 
             // contextMenutvList
             // 

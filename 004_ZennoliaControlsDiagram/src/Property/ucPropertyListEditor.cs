@@ -66,7 +66,7 @@ namespace Zennolia.Controls.Diagram.Property {
 			// пройдемся по всем свойствам и заполним
 			foreach (ToolElementProperty el in _prop.ObjectInfo.ToolElementProperty) {
 
-				string value = string.Empty;
+				string value = el.defaultvalue ?? string.Empty;
 
 				switch (el.type) {
 
@@ -79,13 +79,13 @@ namespace Zennolia.Controls.Diagram.Property {
 										 isvisible,
 										 locales.GetText("Основные свойства"),
 										 "",
-										 true);
+										 false);
 							} else pgPropValue.Item.Add(el.name,
 										value,
 										isvisible,
 										 locales.GetText("Основные свойства"),
 										 "",
-										 true);
+										 false);
 							break;
 						}
 
@@ -162,8 +162,9 @@ namespace Zennolia.Controls.Diagram.Property {
 
 		void AddItem() {
 			// The placeholder name comes from the node count: with three nodes, the new one is
-			// "#3".
+			// "#3", or the next free number when a record already has that name.
 			string vname = string.Format("#{0}", tvList.Nodes.Count);
+			for (int n = tvList.Nodes.Count + 1; _propdata.Values.ContainsKey(vname); n++) vname = string.Format("#{0}", n);
 
 			TreeNode tn = tvList.Nodes.Add(vname);
 
@@ -200,7 +201,7 @@ namespace Zennolia.Controls.Diagram.Property {
 				if ((tvList.Nodes.Count - 1) == -1) {
 					// при удалении последнего элемента
 					HidePropertyItem();
-				}else tvList.SelectedNode = tvList.Nodes[tvList.Nodes.Count - 1];
+				}else SelectItem(tvList.SelectedNode = tvList.Nodes[tvList.Nodes.Count - 1]);
 
 			}
 		}
@@ -227,7 +228,7 @@ namespace Zennolia.Controls.Diagram.Property {
 					item.Visible = true;
 					// Each record is expected to hold an entry under every grid row name. AddItem
 					// and AddItemClipboard create these entries.
-					item.Value = fd.Values[item.Name].Value;
+					item.Value = item.Value is bool && bool.TryParse(fd.Values[item.Name].Value, out bool vb) ? (object)vb : fd.Values[item.Name].Value;
 				}
 				pgPropValue.Refresh();
 			}
@@ -279,6 +280,11 @@ namespace Zennolia.Controls.Diagram.Property {
 			SelectItem(e.Node);
 		}
 
+		private void tvList_KeyUp(object sender, KeyEventArgs e) {
+			// A record chosen with the keyboard is shown as a clicked one is.
+			SelectItem(tvList.SelectedNode);
+		}
+
 		private void contextMenutvList_Opening(object sender, CancelEventArgs e) {
 			tsmPaste.Enabled = Clipboard.ContainsText();
 		}
@@ -302,7 +308,8 @@ namespace Zennolia.Controls.Diagram.Property {
 					IEnumerable<IList<string>> lines = ParseResult.Item2;
 
 					int currentKey = -1;
-					// Without a key column, records are named "#N" from the node count.
+					// Without a key column, or where a record already has the key, records are
+					// named "#N" from the node count.
 					if (!String.IsNullOrEmpty(key) && header.Contains(key)) { // Зададим ключ для будущего data, иначе будем генерить
 						currentKey = header.IndexOf(key);
 					}
@@ -326,7 +333,8 @@ namespace Zennolia.Controls.Diagram.Property {
 
 		private void AddItemClipboard(IList<string> header, IList<string> line, IList<string> fields, string key = "") {
 			string vname = string.Format("#{0}", tvList.Nodes.Count);
-			if (!String.IsNullOrEmpty(key)) {
+			for (int n = tvList.Nodes.Count + 1; _propdata.Values.ContainsKey(vname); n++) vname = string.Format("#{0}", n);
+			if (!String.IsNullOrEmpty(key) && !_propdata.Values.ContainsKey(key)) {
 				vname = key;
 			}
 			TreeNode tn = tvList.Nodes.Add(vname);
