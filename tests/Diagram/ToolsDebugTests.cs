@@ -192,20 +192,21 @@ namespace tests.Diagram
         }
 
         [Fact]
-        public void Breakpoint_WatchWithBadPath_ShowsTheError_WatchBeforeAStop_Throws()
+        public void Breakpoint_WatchWithBadPath_ShowsTheError_WatchBeforeAStop_FillsAtTheStop()
         {
             using (var f = new Form())
             {
                 var bp = new ucBreakpoint { Dock = DockStyle.Fill };
                 f.Controls.Add(bp); f.Show();
                 var watch = Ui.Get<TextBox>(bp, "tbWatch");
+                var lv = Ui.Get<ListView>(bp, "lvWatch");
                 watch.Text = "$.x";
-                var ex = Assert.Throws<System.Reflection.TargetInvocationException>(() => Ui.Call(bp, "btnWathAdd_Click", null, EventArgs.Empty));
-                Assert.IsType<Newtonsoft.Json.JsonReaderException>(ex.InnerException);
+                Ui.Call(bp, "btnWathAdd_Click", null, EventArgs.Empty);
                 bp.BreakPointSet(new DebuggerEvent { Local = JObject.Parse("{\"x\":1}"), Output = new JObject() });
+                Assert.Equal(new[] { 1 }, JArray.Parse(lv.Items[0].SubItems[1].Text).Values<int>());
                 watch.Text = "$.[";
                 Ui.Call(bp, "btnWathAdd_Click", null, EventArgs.Empty);
-                Assert.Contains("JsonException", Ui.Get<ListView>(bp, "lvWatch").Items[0].SubItems[1].Text);
+                Assert.Contains("JsonException", lv.Items[1].SubItems[1].Text);
             }
         }
 
@@ -224,6 +225,8 @@ namespace tests.Diagram
                 var bp = Ui.Get<ucBreakpoint>(f, "_bpcontrol");
                 var start = Ui.Get<ToolStripButton>(f, "toolStripStart");
                 Ui.Call(f, "toolStripStart_Click", null, EventArgs.Empty);
+                // The stop is marked on the UI thread: nothing changes while this thread does not pump.
+                Assert.False(System.Threading.SpinWait.SpinUntil(() => marker.Style != "breakpoint", 1500));
                 Pump(() => Ui.Get<TextBox>(bp, "tbLocal").Text != "" && start.Enabled);
                 var local = JObject.Parse(Ui.Get<TextBox>(bp, "tbLocal").Text);
                 Assert.Equal(1, (int)local["a"]);
@@ -278,6 +281,11 @@ namespace tests.Diagram
                 Assert.Contains("DATAGRAM - json is not valid.", tbOut.Text);
                 Assert.Contains("LOCAL - json is valid.", tbOut.Text);
                 Assert.False(ZennoliaDebugger.Instance.Active);
+                // A run that fails (here: the flow is not in the compiled container) says so.
+                f.compilator = new CompileApp(".");
+                Ui.Call(f, "toolStripStart_Click", null, EventArgs.Empty);
+                Pump(() => !worker.IsBusy && tbOut.Text.Contains("LOCAL"));
+                Assert.Contains("flow-calc", tbOut.Text);
             }
         }
 

@@ -60,9 +60,9 @@ namespace Zennolia.Controls.Diagram.Property
 
         private void btnWathAdd_Click (object sender, EventArgs e)
         {
-            // Parse throws unless tbLocal holds a JSON object, for example before any breakpoint.
-            // Watches read the box text, not the event.
-            var jobject = Newtonsoft.Json.Linq.JObject.Parse(tbLocal.Text);
+            // Before any breakpoint tbLocal is empty: the watch matches nothing until the next
+            // stop refreshes it. Watches read the box text, not the event.
+            var jobject = tbLocal.Text == "" ? new Newtonsoft.Json.Linq.JObject() : Newtonsoft.Json.Linq.JObject.Parse(tbLocal.Text);
 
             var item = lvWatch.Items.Add(tbWatch.Text);
             item.SubItems.Add(Getdata(jobject, item.Text));

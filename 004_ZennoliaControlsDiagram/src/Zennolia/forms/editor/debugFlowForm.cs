@@ -259,6 +259,7 @@ namespace Zennolia.forms.editor
             ZennoliaDebugger debugger = ZennoliaDebugger.Instance;
             debugger.Active = false;
             ClearSelected();
+            if (e.Error != null) System.Console.WriteLine(e.Error.Message);
             InvalidateForm();
             toolStripStart.Enabled = true;
             toolStripRunStep.Enabled = true;
@@ -334,6 +335,8 @@ namespace Zennolia.forms.editor
                   ActiveFlow.id
                   );
               Task.Delay(1000);
+              // Run returns a failure as text; it is rethrown so RunWorkerCompleted shows it.
+              if (@out != null && @out.StartsWith("Error ")) throw new Exception(@out);
             }
             finally
             {
@@ -372,11 +375,11 @@ namespace Zennolia.forms.editor
 
         private void OnBreakpoint(Zennolia.Debug.DebuggerEvent _event)
         {
-            // OnBreakpoint is called from the worker thread. Graph changes are made here, and the
-            // redraw is requested through ReportProgress.
+            // OnBreakpoint is called from the worker thread. Graph changes are made on the UI
+            // thread through Invoke, and the redraw is requested through ReportProgress.
             stopPoint[_event.ActivityID] = _event;
             mxGraph graph = (ActiveFlow.GetControl() as ucFlowControl).Graph;
-            MarkStopPoint(_event.ActivityID, _event, graph);
+            this.Invoke(new Action(() => MarkStopPoint(_event.ActivityID, _event, graph)));
 
             backgroundWorkerDebug.ReportProgress(1);
             Thread.Sleep(100);
@@ -721,8 +724,8 @@ namespace Zennolia.forms.editor
                                     breakcell.Style += "_selected";
                                     (ActiveFlow.GetControl() as ucFlowControl).Selected.Add(breakcell);
                                     bc.Style = "breakpointstop";
-                                    // This callback runs on the worker thread, so the watch panel
-                                    // is updated through BeginInvoke.
+                                    // The watch panel is updated through BeginInvoke, after this
+                                    // pass over the graph.
                                     _bpcontrol.BeginInvoke(new Action<object>((value) => { _bpcontrol.BreakPointSet((Debug.DebuggerEvent)value); }), e);
                                 }
                             }
