@@ -305,7 +305,7 @@ namespace Zennolia.Controls.Diagram
                 graph.Model.EndUpdate();
             }
 
-            graph.View.Scale = 0d;
+            graph.View.Scale = 1d;
 
             this.pnDiagramm.Controls.Add(graphControl);
 

@@ -139,6 +139,7 @@ namespace tests.Diagram
             using (var f = new Form { Width = 1000, Height = 600 })
             {
                 var fc = NewFlow(f);
+                Assert.Equal(1d, fc.Graph.View.Scale);
                 Assert.Equal("start>end", Edges(fc.Graph));
                 // Nothing selected yet: refused with a message.
                 Assert.NotNull(Msg(() => Take(fc, null, "var")));
