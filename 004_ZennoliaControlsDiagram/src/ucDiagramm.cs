@@ -840,7 +840,7 @@ namespace Zennolia.Controls.Diagram
 
                 }
                 var pathdir = System.IO.Path.GetDirectoryName(path);
-                if (!Directory.Exists(pathdir))
+                if (!string.IsNullOrEmpty(pathdir) && !Directory.Exists(pathdir))
                 {
                     Directory.CreateDirectory(pathdir);
                 }

@@ -87,7 +87,7 @@ namespace Zennolia.Controls.Diagram
     public void SaveToFile(string path)
     {
       string dirDest = Path.GetDirectoryName(path);
-      if (!Directory.Exists(dirDest)) Directory.CreateDirectory(dirDest);
+      if (!string.IsNullOrEmpty(dirDest) && !Directory.Exists(dirDest)) Directory.CreateDirectory(dirDest);
 
       using (StreamWriter strmWriter = File.CreateText(path))
       {

@@ -43,7 +43,7 @@ namespace Zennolia.Controls.Diagram
       this.lvComponents.BeginUpdate();
       foreach (ToolElement element in o.ToolElement)
       {
-        imgListLarge.Images.Add(element.name, Image.FromFile(element.image));
+        imgListLarge.Images.Add(element.name, Image.FromStream(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(element.image))));
       }
 
       foreach (ToolElement element in o.ToolElement)

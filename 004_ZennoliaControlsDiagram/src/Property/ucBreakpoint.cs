@@ -93,6 +93,7 @@ namespace Zennolia.Controls.Diagram.Property
             if (f.ShowDialog() == DialogResult.OK)
             {
             }
+            f.Dispose();
         }
 
         private void btnViewOutput_Click (object sender, EventArgs e)

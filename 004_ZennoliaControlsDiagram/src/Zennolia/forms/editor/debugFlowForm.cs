@@ -263,7 +263,7 @@ namespace Zennolia.forms.editor
             InvalidateForm();
             toolStripStart.Enabled = true;
             toolStripRunStep.Enabled = true;
-            System.Console.SetOut(new StreamWriter(Console.OpenStandardOutput()));
+            System.Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
         }
 
         private void toolStripStart_Click(object sender, EventArgs e)
@@ -334,7 +334,7 @@ namespace Zennolia.forms.editor
                   JObject.Parse(ValidateJson("LOCAL", sLocal)),
                   ActiveFlow.id
                   );
-              Task.Delay(1000);
+              Task.Delay(1000).Wait();
               // Run returns a failure as text; it is rethrown so RunWorkerCompleted shows it.
               if (@out != null && @out.StartsWith("Error ")) throw new Exception(@out);
             }
