@@ -76,17 +76,18 @@ namespace ormlite
 		static CurrentDbProvider currentProvider = new CurrentDbProvider();
 		
 		static public DbConnection getConnection(string providerName,string connectionstring){
-			if(cnlist[providerName + "|" + connectionstring] != null)
+			string cnkey = providerName + "|" + connectionstring;
+			if(cnlist[cnkey] != null)
 			{
-				return (DbConnection)cnlist[providerName + "|" + connectionstring];
+				return (DbConnection)cnlist[cnkey];
 			}
 			else
 			{
 				DbProviderFactory f = DbProviderFactories.GetFactory(providerName);
 				var cn = f.CreateConnection();
 				cn.ConnectionString = connectionstring;
-				cnlist[providerName + "|" + connectionstring] = cn;
-				return (DbConnection)cnlist[providerName + "|" + connectionstring];
+				cnlist[cnkey] = cn;
+				return (DbConnection)cnlist[cnkey];
 			}
 		}
 
@@ -96,9 +97,10 @@ namespace ormlite
 		}
 
 		static public void setCurrentConnect(string providerName,string connectionstring){
-			if(cnlist[providerName + "|" + connectionstring] != null)
+			string cnkey = providerName + "|" + connectionstring;
+			if(cnlist[cnkey] != null)
 			{
-				currentProvider.connection = (DbConnection)cnlist[providerName + "|" + connectionstring];
+				currentProvider.connection = (DbConnection)cnlist[cnkey];
 				currentProvider.dbFactory = DbProviderFactories.GetFactory(providerName);
 				currentProvider.ProviderName = providerName;
 			}
@@ -107,7 +109,7 @@ namespace ormlite
 				DbProviderFactory f = DbProviderFactories.GetFactory(providerName);
 				var cn = f.CreateConnection();
 				cn.ConnectionString = connectionstring;
-				cnlist[providerName + "|" + connectionstring] = cn;
+				cnlist[cnkey] = cn;
 				currentProvider.connection = cn;
 				currentProvider.dbFactory = f;
 				currentProvider.ProviderName = providerName;
