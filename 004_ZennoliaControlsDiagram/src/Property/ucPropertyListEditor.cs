@@ -160,11 +160,16 @@ namespace Zennolia.Controls.Diagram.Property {
 
 		}
 
-		void AddItem() {
+		string FreeName() {
 			// The placeholder name comes from the node count: with three nodes, the new one is
 			// "#3", or the next free number when a record already has that name.
 			string vname = string.Format("#{0}", tvList.Nodes.Count);
 			for (int n = tvList.Nodes.Count + 1; _propdata.Values.ContainsKey(vname); n++) vname = string.Format("#{0}", n);
+			return vname;
+		}
+
+		void AddItem() {
+			string vname = FreeName();
 
 			TreeNode tn = tvList.Nodes.Add(vname);
 
@@ -332,8 +337,7 @@ namespace Zennolia.Controls.Diagram.Property {
 		}
 
 		private void AddItemClipboard(IList<string> header, IList<string> line, IList<string> fields, string key = "") {
-			string vname = string.Format("#{0}", tvList.Nodes.Count);
-			for (int n = tvList.Nodes.Count + 1; _propdata.Values.ContainsKey(vname); n++) vname = string.Format("#{0}", n);
+			string vname = FreeName();
 			if (!String.IsNullOrEmpty(key) && !_propdata.Values.ContainsKey(key)) {
 				vname = key;
 			}
