@@ -88,7 +88,6 @@ namespace Zennolia.Controls.Diagram
             cellStyle[mxConstants.STYLE_FONTCOLOR] = "#000000";
             cellStyle[mxConstants.STYLE_STROKECOLOR] = "#6482B9";
             cellStyle[mxConstants.STYLE_VERTICAL_LABEL_POSITION] = "bottom";
-            var s = string.Join(";", cellStyle.Select(x => x.Key + "=" + x.Value?.ToString()).ToArray());
             graph.Stylesheet.PutCellStyle("auth", cellStyle);
 
             // A fresh copy per key, so setting the next image does not change the dictionary
@@ -160,7 +159,6 @@ namespace Zennolia.Controls.Diagram
         public void initGraph()
         {
             var graph = new mxGraph();
-            var parent = graph.GetDefaultParent();
             graphControl = new GraphControl(graph);
             this.pnDiagramm.Controls.Add(graphControl);
             graphControl.MouseClick += ucDiagramm_MouseClick;
@@ -179,7 +177,7 @@ namespace Zennolia.Controls.Diagram
         /// Returns the first element with this name inside the named group, comparing names
         /// case-sensitively. Returns null when the group or the element is missing.
         /// </summary>
-        private ToolElement findBuName(ToolList l, String groupname,String name)
+        private ToolElement findByName(ToolList l, String groupname,String name)
         {
             foreach (var e in l.ToolGroup)
             {
@@ -212,19 +210,19 @@ namespace Zennolia.Controls.Diagram
                 // Two 1x1 vertices with no value at (0,0) and (3000,3000) stretch the graph bounds
                 // to about 3000x3000. Having no flowWrapperNode value, they are skipped when
                 // saving and serializing.
-                var v0 = graph.InsertVertex(parent, null, null, 0, 0, 1, 1);
-                var v1 = graph.InsertVertex(parent, null, null, 3000, 3000, 1, 1);
+                graph.InsertVertex(parent, null, null, 0, 0, 1, 1);
+                graph.InsertVertex(parent, null, null, 3000, 3000, 1, 1);
 				// oInit must be a ToolList whose "Gate" group holds auth, perm and route.
-				// Otherwise findBuName returns null and the next line throws.
-				var toolelement = findBuName((ToolList)oInit, "Gate", "auth");
+				// Otherwise findByName returns null and the next line throws.
+				var toolelement = findByName((ToolList)oInit, "Gate", "auth");
 				var node = flowWrapperNode.newNode(Guid.NewGuid().ToString("D"), toolelement.name,  toolelement);
 				nodes.Add("auth", graphControl.nodeAdd(parent,node.id, node, "auth",  offsetAddNode ,100, "auth",false));
 
-				toolelement = findBuName((ToolList)oInit, "Gate", "perm");
+				toolelement = findByName((ToolList)oInit, "Gate", "perm");
 				node = flowWrapperNode.newNode(Guid.NewGuid().ToString("D"), toolelement.name, toolelement);
 
 				nodes.Add("perm", graphControl.nodeAdd(parent, node.id, node, "perm", 250,100, "perm", false));
-				node = flowWrapperNode.newNode(Guid.NewGuid().ToString("D"), "route", findBuName((ToolList)oInit, "Gate", "route"));
+				node = flowWrapperNode.newNode(Guid.NewGuid().ToString("D"), "route", findByName((ToolList)oInit, "Gate", "route"));
 				nodes.Add("route", graphControl.nodeAdd(parent, node.id, node, "route", 450, 100, "route", false));
 
 				graph.InsertEdge(parent, Guid.NewGuid().ToString("D"), "auth-perm", nodes["auth"], nodes["perm"]);
@@ -285,8 +283,8 @@ namespace Zennolia.Controls.Diagram
 
 				var node = flowWrapperNode.newNode(Guid.NewGuid().ToString("D"), "start", toolelement);
 				// Same bounds anchors as in GateLayoutForm.
-				var v0 = graph.InsertVertex(parent, null, null, 0, 0, 1, 1);
-				var v1 = graph.InsertVertex(parent, null, null, 3000, 3000, 1, 1);
+				graph.InsertVertex(parent, null, null, 0, 0, 1, 1);
+				graph.InsertVertex(parent, null, null, 3000, 3000, 1, 1);
 				nodes.Add("start", graphControl.nodeAdd(parent, node.id, node ,node.name, 150, 100, "start", false));
                 toolelement = new ToolElement()
                 {
@@ -580,20 +578,20 @@ namespace Zennolia.Controls.Diagram
 							if (info.behaviorType == enumbehaviertype.Await && node != null)
 							{
 								// Either branch above gives the new node exactly one outgoing
-								// edge, so g[0] exists. The await node, with id "await" plus
-								// node.Id, is spliced into that edge the same way, pushing the
-								// downstream target another 50 to the right.
-								var g = graphControl.Graph.GetOutgoingEdges(node);
-								if (g.Length >= 0)
+								// edge, so outgoingEdges[0] exists. The await node, with id
+								// "await" plus node.Id, is spliced into that edge the same way,
+								// pushing the downstream target another 50 to the right.
+								var outgoingEdges = graphControl.Graph.GetOutgoingEdges(node);
+								if (outgoingEdges.Length >= 0)
 								{
 									flowWrapperNode data = CreateSysNode("await"+ node.Id, "await", "await", enumbehaviertype.await);
-									var lwnode = (mxCell)graphControl.nodeAdd(parent, data.id, data, $"{data.name}_{index}", node.Geometry.X + node.Geometry.Width + offsetAddNode, node.Geometry.Y, MakeStyleForNode("await"), false);
-									lastEdge = (mxCell)g[0];
+									var awaitNode = (mxCell)graphControl.nodeAdd(parent, data.id, data, $"{data.name}_{index}", node.Geometry.X + node.Geometry.Width + offsetAddNode, node.Geometry.Y, MakeStyleForNode("await"), false);
+									lastEdge = (mxCell)outgoingEdges[0];
 									lastEdge.Target.Geometry.X += offsetAddNode;
 
-									this.graphControl.Graph.InsertEdge(parent, "", null, lwnode, lastEdge.Target);
+									this.graphControl.Graph.InsertEdge(parent, "", null, awaitNode, lastEdge.Target);
 
-									graphControl.Graph.Model.SetTerminal(lastEdge, lwnode, false);
+									graphControl.Graph.Model.SetTerminal(lastEdge, awaitNode, false);
 
 								}
 							}
@@ -617,40 +615,40 @@ namespace Zennolia.Controls.Diagram
         }
         public void delNode(mxCell node)
         {
-            mxCell sourceNode = null; mxCell targetNode = null;
+            mxCell downstreamNode = null; mxCell upstreamNode = null;
             var parent = this.graphControl.Graph.GetDefaultParent();
-            int edgeCount = 0;
+            int edgeIndex = 0;
 
-            int count = 0;
+            int outgoingCount = 0;
             // Catch nodes are never deleted here; the method returns before touching the model.
             if (((flowWrapperNode)node.Value).baseClass.Equals("catch"))
                 return;
 
             this.graphControl.Graph.Model.BeginUpdate();
-            var i0 = node.EdgeCount();
+            var edgeCount = node.EdgeCount();
 
             var edges = new List<mxCell>();
-            // In this loop sourceNode ends as the node downstream of the deleted one (the target
-            // of its outgoing edge) and targetNode as the upstream node (the source of its
-            // incoming edge). With several incoming edges only the last one is kept.
-            for (edgeCount = 0; edgeCount < i0; edgeCount++)
+            // downstreamNode is the target of the deleted node's outgoing edge and upstreamNode
+            // the source of its incoming edge. With several incoming edges only the last one is
+            // kept.
+            for (edgeIndex = 0; edgeIndex < edgeCount; edgeIndex++)
             {
-                var edge = (mxCell)node.GetEdgeAt(edgeCount);
+                var edge = (mxCell)node.GetEdgeAt(edgeIndex);
                 edges.Add(edge);
 
                 if (edge.GetTerminal(true).Equals(node))
                 {
-                    count++;
-                    sourceNode = (mxCell)edge.GetTerminal(false);
+                    outgoingCount++;
+                    downstreamNode = (mxCell)edge.GetTerminal(false);
                 }
                 if (edge.GetTerminal(false).Equals(node))
                 {
-                    targetNode = (mxCell)edge.GetTerminal(true);
+                    upstreamNode = (mxCell)edge.GetTerminal(true);
                 }
             }
             // A node with more than one outgoing edge is refused, since there is no single
             // downstream node to reconnect to.
-            if (count > 1)
+            if (outgoingCount > 1)
             {
                 System.Windows.Forms.MessageBox.Show(locales.GetText("Нельзя удалить узел с двумя и более связями"));
             }
@@ -660,7 +658,7 @@ namespace Zennolia.Controls.Diagram
                 // node being deleted. With two outgoing edges c is 2, true comes back and no
                 // bridging edge is added, so that branch just disappears. With one outgoing edge,
                 // upstream and downstream are reconnected.
-                var bsourceNode = CanRemoveEdgeForRouter(targetNode);
+                var canRemoveEdge = CanRemoveEdgeForRouter(upstreamNode);
 
                 foreach (var edge in edges)
                 {
@@ -672,11 +670,11 @@ namespace Zennolia.Controls.Diagram
                 node.RemoveFromParent();
                 Selected.Clear();
 
-                if (!bsourceNode)
+                if (!canRemoveEdge)
                 {
                     // Bridges the gap from upstream to downstream with an edge under a new GUID
                     // id.
-                    this.graphControl.Graph.InsertEdge(parent, Guid.NewGuid().ToString("D"), null, targetNode, sourceNode);
+                    this.graphControl.Graph.InsertEdge(parent, Guid.NewGuid().ToString("D"), null, upstreamNode, downstreamNode);
                 }
 
 
@@ -712,7 +710,7 @@ namespace Zennolia.Controls.Diagram
         #region Методы восстановления состояния
         public object RestoreNode(flowWrapperNode Value)
         {
-            var cell = (object)null;
+            object cell = null;
 
             if (graphControl != null)
             {
@@ -731,7 +729,7 @@ namespace Zennolia.Controls.Diagram
         }
         public object RestoreEdge(flowWrapperEdge Value, object from, object to)
         {
-            var cell = (object)null;
+            object cell = null;
 
             if (graphControl != null)
             {
@@ -809,7 +807,6 @@ namespace Zennolia.Controls.Diagram
             }
             if (this.graphControl != null)
             {
-                var fw = _internaldata;
                 var parent = this.graphControl.Graph.GetDefaultParent();
                 foreach (mxCell node in this.graphControl.Graph.GetChildVertices(parent))
                 {
@@ -821,7 +818,7 @@ namespace Zennolia.Controls.Diagram
                         // that object is changed in place.
                         info.X = node.Geometry.X;
                         info.Y = node.Geometry.Y;
-                        fw.Nodes.Add(info);
+                        _internaldata.Nodes.Add(info);
                     }
                 }
                 foreach (mxCell edge in this.graphControl.Graph.GetChildEdges(parent))
@@ -832,7 +829,7 @@ namespace Zennolia.Controls.Diagram
                         // Edges lacking either end are left out. Any error while reading an edge
                         // is swallowed so the rest still save.
                         if (edge.Source != null && edge.Target != null)
-                            fw.Edges.Add(new flowWrapperEdge { id = edge.Id, fromId = edge.Source.Id, toId = edge.Target.Id });
+                            _internaldata.Edges.Add(new flowWrapperEdge { id = edge.Id, fromId = edge.Source.Id, toId = edge.Target.Id });
                     }
                     catch
                     {
@@ -847,7 +844,7 @@ namespace Zennolia.Controls.Diagram
                 // File.CreateText overwrites an existing file.
                 using (StreamWriter sw = File.CreateText(path))
                 {
-                    var content = Newtonsoft.Json.JsonConvert.SerializeObject(fw, Newtonsoft.Json.Formatting.Indented);
+                    var content = Newtonsoft.Json.JsonConvert.SerializeObject(_internaldata, Newtonsoft.Json.Formatting.Indented);
                     sw.Write(content);
                     sw.Flush();
                 }
@@ -870,8 +867,8 @@ namespace Zennolia.Controls.Diagram
             this.graphControl.Graph.Model.BeginUpdate();
             var graph = this.graphControl.Graph;
             var parent = graph.GetDefaultParent();
-            var v0 = graph.InsertVertex(parent, null, null, 0, 0, 1, 1);
-            var v1 = graph.InsertVertex(parent, null, null, 3000, 3000, 1, 1);
+            graph.InsertVertex(parent, null, null, 0, 0, 1, 1);
+            graph.InsertVertex(parent, null, null, 3000, 3000, 1, 1);
 
             try
             {
@@ -963,7 +960,7 @@ namespace Zennolia.Controls.Diagram
         }
         public void initFlowPropertyGrid()
         {
-            var a = true;
+            var isMain = true;
             if (_internaldata == null)
                 return;
             pnPropFlow.Item.Clear();
@@ -974,9 +971,9 @@ namespace Zennolia.Controls.Diagram
             {
                 // name, description and id are added read-only under the main category; every
                 // other key is editable under "Управление".
-                a = prop.Equals("name")||prop.Equals("description")||prop.Equals("id");
-                var category = a ? locales.GetText("Основные свойства") : locales.GetText("Управление");
-                pnPropFlow.Item.Add(prop, _internaldata.properties[prop], a, category, "", true);
+                isMain = prop.Equals("name")||prop.Equals("description")||prop.Equals("id");
+                var category = isMain ? locales.GetText("Основные свойства") : locales.GetText("Управление");
+                pnPropFlow.Item.Add(prop, _internaldata.properties[prop], isMain, category, "", true);
 
 				if (prop.Equals("swaggerschema"))
 				{
