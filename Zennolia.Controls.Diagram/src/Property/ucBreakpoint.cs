@@ -46,10 +46,8 @@ namespace Zennolia.Controls.Diagram.Property
 
         public void BreakPointSet (DebuggerEvent e)
         {
-            // Casting through object compiles for any declared type but throws unless the runtime
-            // value is a JObject.
-            tbLocal.Text = ((Newtonsoft.Json.Linq.JObject)(object)e.Local).ToString();
-            tbOutput.Text = ((Newtonsoft.Json.Linq.JObject)(object)e.Output).ToString();
+            tbLocal.Text = e.Local.ToString();
+            tbOutput.Text = e.Output.ToString();
 
             this.lvWatch.BeginUpdate();
             // RefreshWatch parses tbLocal, so it must run after tbLocal is set above.

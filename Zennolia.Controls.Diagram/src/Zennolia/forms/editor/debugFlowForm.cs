@@ -111,7 +111,7 @@ namespace Zennolia.forms.editor
 
             // The marker insertions are grouped into one model update.
             graph.Model.BeginUpdate();
-            mxCell @cell = (mxCell)graph.GetDefaultParent();
+            mxCell cell = (mxCell)graph.GetDefaultParent();
             System.Console.WriteLine("{0}", cell.EdgeCount());
             for (int i = 0; i < cell.ChildCount(); i++)
             {
@@ -360,7 +360,7 @@ namespace Zennolia.forms.editor
         {
             try
             {
-                JObject jdata = JObject.Parse(json);
+                JObject.Parse(json);
             }
             catch (Exception e)
             {
@@ -714,7 +714,7 @@ namespace Zennolia.forms.editor
 
                             if (breakcell.ChildCount()>0)
                             {
-                                mxICell @bc = breakcell.GetChildAt(0);
+                                mxICell bc = breakcell.GetChildAt(0);
                                 bc.Style = "breakpointselect";
                                 if (breakcell.Id == id)
                                 {
