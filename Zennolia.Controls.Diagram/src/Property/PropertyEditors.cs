@@ -28,7 +28,7 @@ namespace Zennolia.Controls.Diagram.Property
 
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
-            if (value is b<ToolElementProperty, mnField> pair)
+            if (value is Pair<ToolElementProperty, mnField> pair)
                 using (var f = new mnFieldListForm())
                 {
                     f.InitPropertyListEditor(pair.Item1, pair.Item2);

@@ -45,18 +45,18 @@ namespace Zennolia.Controls.Diagram.Property
                     // An element without definitions gets one string property per existing key.
                     // The list is stored on te, so later Init calls reuse it and ignore keys added
                     // afterwards.
-                    var t_e_p_l = new List<ToolElementProperty>();
+                    var propertyList = new List<ToolElementProperty>();
                     foreach (string key in _propdata.Keys)
                     {
-                        ToolElementProperty t_e_p = new ToolElementProperty()
+                        ToolElementProperty property = new ToolElementProperty()
                         {
                             name = key,
                             type = propertytype.ppt_String,
                             description = locales.GetText("Базовое свойство"),
                         };
-                        t_e_p_l.Add(t_e_p);
+                        propertyList.Add(property);
                     }
-                    te.ToolElementProperty = t_e_p_l;
+                    te.ToolElementProperty = propertyList;
                 }
 
                 if (te.ToolElementProperty != null)
@@ -126,7 +126,7 @@ namespace Zennolia.Controls.Diagram.Property
                                 {
                                     _propdata[tep.name] = new mnField() { Value = val, name = tep.name, fieldType = tep.type };
                                 }
-                                var wrapper = new b<ToolElementProperty, mnField>(tep, _propdata[tep.name]);
+                                var wrapper = new Pair<ToolElementProperty, mnField>(tep, _propdata[tep.name]);
                                 pgMain.Item.Add(tep.name, wrapper, false, cat, tep.description, true);
                                 pgMain.Item[pgMain.Item.Count - 1].CustomEditor = new mnFieldListEditor();
                                 break;

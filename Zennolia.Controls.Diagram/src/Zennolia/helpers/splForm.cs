@@ -3,9 +3,9 @@ namespace Zennolia.helpers
     public static class splForm
     {
         /// <summary>A pair handed to the property grid as one value, e.g. a property and its data.</summary>
-        public class b<T1, T2>
+        public class Pair<T1, T2>
         {
-            public b(T1 item1, T2 item2)
+            public Pair(T1 item1, T2 item2)
             {
                 Item1 = item1;
                 Item2 = item2;
