@@ -219,9 +219,8 @@ namespace brarorio.app.compile
                 flow.binContainer = binContainer;
                 flow.SetLogger(loggerFactory.CreateLogger("Мангуст run"));
                 flow.Execute(dc);                
-                // The result returned is the Local data after execution, not Output; a non-object
-                // Local would throw and be reported as an error.
-                return ((JObject)dc.Local).ToString();
+                // The result returned is the Local data after execution, not Output.
+                return dc.Local.ToString();
             }
             catch (Exception ex)
             {
@@ -648,10 +647,7 @@ namespace brarorio.app.compile
             target.Target = this.mnAppBuild.Monitoring.Reports;
             target.Flushinterval = this.mnAppBuild.Monitoring.Flushinterval;
             target.Timeout = this.mnAppBuild.Monitoring.Timeout;
-            // The direct cast throws unless Settings is actually a Dictionary<string, object> at
-            // runtime.
-            target.Settings = JObject.FromObject(
-                (Dictionary<string, object>)this.mnAppBuild.Monitoring.Settings);
+            target.Settings = JObject.FromObject(this.mnAppBuild.Monitoring.Settings);
 
 
             return target;

@@ -239,8 +239,7 @@ namespace brarorio.app.compile
 
         List<String> DSLAwaitFill(DSLAwait _await, flowWrapper flw, flowWrapperEdge edge)
         {
-            var _firstedge = edge;
-            var node = flw.Nodes.SingleOrDefault(x => x.id == _firstedge.toId);
+            var node = flw.Nodes.SingleOrDefault(x => x.id == edge.toId);
             List<String> _r = new List<string>();
 
             if (node.typeName != "await")

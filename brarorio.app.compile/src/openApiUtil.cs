@@ -318,7 +318,7 @@ namespace brarorio.app.compile
                     // The key is the upper-case method, then "_", then the path with "/" replaced
                     // by "_". For example POST on "/users" gives "POST__users", the same stem
                     // MakeEndpoint looks for.
-                    sb.AppendLine($"" + $"{operation.Key.ToString().ToUpper()}_{pathKey.Replace("/", "_")}");
+                    sb.AppendLine($"{operation.Key.ToString().ToUpper()}_{pathKey.Replace("/", "_")}");
                     mpu.MakeEndpoint(gate, pathKey, operation.Key.ToString().ToUpper(), operation.Value);
                 }
 
@@ -327,8 +327,6 @@ namespace brarorio.app.compile
             // Saved once, after all operations are done. An exception partway through leaves flow
             // files written but not recorded in the project.
             mpu.SaveProject(project_app);
-
-            var result = sb.ToString();
 
         }
 
