@@ -41,9 +41,9 @@ namespace RenviVik.Plugins.Install
             string[] files = Directory.GetFiles(pluginPath, "*.png");
             foreach (string s in files)
             {
-                string nameNoExt = Path.GetFileName(s);
+                string fileName = Path.GetFileName(s);
                 // Icons overwrite same-named images already in the shared folder.
-                File.Copy(s, "./images/" + nameNoExt, true);
+                File.Copy(s, "./images/" + fileName, true);
             }
         }
         /// <summary>
@@ -93,7 +93,7 @@ namespace RenviVik.Plugins.Install
                 catElement.SetAttribute("name", imp.Attributes.GetNamedItem("name").Value);
                 catElement.SetAttribute("type", imp.Attributes.GetNamedItem("type").Value);
                 catElement.InnerXml = imp.InnerXml;
-                XmlNode resNode = root.AppendChild(catElement);   //增加节点
+                root.AppendChild(catElement);   //增加节点
             }
             xmlDoc.Save("./tool/tool.xml");
         }

@@ -11,7 +11,6 @@ namespace Zennolia.Plugins.Core {
 
         public static List<String> GetPlugins(String path)
         {
-            var currentDirectory = Directory.GetCurrentDirectory();
             List<String> _plugins = new List<String>();
             if (Directory.Exists(path))
             {
